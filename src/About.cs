@@ -40,7 +40,7 @@ public class About : MonoBehaviour {
 		GUI.EndGroup ();
 		
 		if (GUI.Button(new Rect(300, 425, 200, 40), "Back", "ButtonBig")) {
-			Camera.main.GetComponent<Menu>().showingMenus = false;
+			Camera.main.GetComponent<MenuNGUI>().showingMenus = false;
 			Destroy(gameObject);
 		}
 

@@ -74,10 +74,10 @@ public class AchievementsMenu : MonoBehaviour {
 		GUI.Box(new Rect(400, 80, 380, 400), "Stats");
 		GUI.Box(new Rect(410,105,350,340), "Total Gems: "+gems+"\n\nDistance Record: "+record,"NewsBox");
 		if (GUI.Button(new Rect(500, 350, 200, 40), "Sync", "ButtonTiny")) {
-			GameObject.Find("OpenFeint").GetComponent<SwarmController>().syncAchivs();
+			GameObject.Find("Swarm").GetComponent<SwarmController>().syncAchivs();
 		}
 		if (GUI.Button(new Rect(300, 425, 200, 40), "Back", "ButtonBig")) {
-			Camera.main.GetComponent<Menu>().showingMenus = false;
+			Camera.main.GetComponent<MenuNGUI>().showingMenus = false;
 			Destroy(gameObject);
 		}
 	}

@@ -77,7 +77,7 @@ public class Instructions : MonoBehaviour
 		{
 			// Needs a Menu on the main camera; clearing its flag and destroying this object hands
 			// the screen back.
-			Camera.main.GetComponent<Menu>().showingMenus = false;
+			Camera.main.GetComponent<MenuNGUI>().showingMenus = false;
 			Destroy(gameObject);
 		}
 	}

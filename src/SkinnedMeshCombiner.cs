@@ -97,16 +97,15 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 		int addresser = 0;
 		
 		for (int j=0;j<atlasUVs.Length;j++) {
-			atlasUVs[j].x = Mathf.Lerp (uvs[texCountTester].xMin, uvs[texCountTester].xMax, meshUVs[j].x);
-			atlasUVs[j].y = Mathf.Lerp (uvs[texCountTester].yMin, uvs[texCountTester].yMax, meshUVs[j].y);
-			
-			
-			// Advance to the next rect once j passes the running vertex total of the renderers
-			// handled so far.
+			// Advance to the next rect, before mapping, once j reaches the running vertex total of
+			// the renderers handled so far.
 			if (j >= originalVertexCount[texCountTester] + addresser) {
 				addresser = addresser + originalVertexCount[texCountTester];
 				texCountTester++;
 			}
+			
+			atlasUVs[j].x = Mathf.Lerp (uvs[texCountTester].xMin, uvs[texCountTester].xMax, meshUVs[j].x);
+			atlasUVs[j].y = Mathf.Lerp (uvs[texCountTester].yMin, uvs[texCountTester].yMax, meshUVs[j].y);
 		}
 		
 		Material m = new Material(Shader.Find("Diffuse"));

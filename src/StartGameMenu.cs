@@ -119,7 +119,7 @@ public class StartGameMenu : MonoBehaviour {
 								),
 					"Back",
 					"ButtonBig")){
-						Camera.main.GetComponent<Menu>().showingMenus=false;
+						Camera.main.GetComponent<MenuNGUI>().showingMenus=false;
 			GameObject.Destroy(this.gameObject);
 		}
 	}

@@ -1,0 +1,7 @@
+public enum Chars
+{
+	Classic,
+	Astro,
+	Girl,
+	Santa
+}

@@ -1,0 +1,7 @@
+public enum JumpStates
+{
+	Grounded,
+	Jumping,
+	DoubleJumping,
+	GoingDown
+}

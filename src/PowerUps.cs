@@ -1,0 +1,8 @@
+public enum PowerUps
+{
+	None,
+	JetPack,
+	Invencible,
+	Turbo,
+	Magnet
+}
