@@ -7,12 +7,15 @@ public class Item : MonoBehaviour
 	public int level;
 	public string title;
 	public string description;
-	private MenuNGUI _menu;
 
 	void Awake()
 	{
-		_menu = GameObject.Find("MenuManager").GetComponent<MenuNGUI>();
 		init();
+	}
+
+	private MenuNGUI menu()
+	{
+		return GameObject.Find("MenuManager").GetComponent<MenuNGUI>();
 	}
 
 	public void init()
@@ -29,7 +32,7 @@ public class Item : MonoBehaviour
 	{
 		// Items under a closed store have not woken yet, so the level is read again here.
 		init();
-		return level <= 3 && nextPrice() <= _menu.gemas;
+		return level <= 3 && nextPrice() <= menu().gemas;
 	}
 
 	void OnClick()
@@ -39,15 +42,16 @@ public class Item : MonoBehaviour
 
 	public void Select()
 	{
-		if (_menu.selectedItem)
-			_menu.selectedItem.unSelect();
-		_menu.selectedItem = this;
+		MenuNGUI m = menu();
+		if (m.selectedItem)
+			m.selectedItem.unSelect();
+		m.selectedItem = this;
 		GetComponentInChildren<UISlicedSprite>().color = Color.green;
-		_menu.itemTitle.key = title;
-		_menu.itemTitle.UpdateKey();
-		_menu.itemDesc.key = description;
-		_menu.itemDesc.UpdateKey();
-		_menu.price.text = nextPrice() + string.Empty;
+		m.itemTitle.key = title;
+		m.itemTitle.UpdateKey();
+		m.itemDesc.key = description;
+		m.itemDesc.UpdateKey();
+		m.price.text = nextPrice() + string.Empty;
 	}
 
 	public void unSelect()

@@ -13,7 +13,7 @@ public class SpawnPoolsDict
 {
 	public SpawnPool this[string poolName]
 	{
-		get { return PoolManager.all.FindLast(p => p && p.poolName == poolName && p.gameObject.activeInHierarchy); }
+		get { return PoolManager.all.FindLast(p => p && p.poolName == poolName && p.gameObject.active); }
 	}
 }
 
