@@ -229,8 +229,8 @@ public static class Scenes
 		player.AddComponent<Animation>().clip = new AnimationClip { name = "Run" };
 		player.AddComponent<PlayerControls>().CoinSound = Clip("coin");
 		GameObject feet = Obj("ChaoCol", player);
-		feet.transform.localPosition = new Vector3(0, -1, 0);
-		Trigger(feet).size = new Vector3(0.8f, 0.4f, 0.8f);
+		feet.transform.localPosition = new Vector3(0, -0.4f, 0);
+		Trigger(feet).size = new Vector3(0.8f, 1.6f, 0.8f);
 		GameObject effect = Prefab("Pickup Effect");
 		effect.AddComponent<ParticleEmitter>().maxEnergy = 0.5f;
 		feet.AddComponent<ChaoCol>().GemPickupEffect = Engine.Prefab(effect).GetComponent<ParticleEmitter>();

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -10,11 +11,21 @@ static class Play
 {
 	public static StringWriter Log;
 
-	public static void Start(int seed = 1)
+	public static void Start(Action prefs = null)
 	{
-		Engine.Reset(seed);
+		Engine.Reset(1);
 		Engine.Output = Log = new StringWriter();
+		EncryptedPlayerPrefs.keys = new[] { "k0", "k1", "k2", "k3", "k4" };
+		prefs?.Invoke();
 		Host.Start();
+	}
+
+	// Into a run, past the menu, with a control already chosen.
+	public static GameController Game(Action prefs = null)
+	{
+		Start(() => { PlayerPrefs.SetInt("Control", 0); PlayerPrefs.SetString("Version", "1.30"); prefs?.Invoke(); });
+		Run("StartMenu", "Go", "frames 2");
+		return Find<GameController>("GameController");
 	}
 
 	public static string Run(params string[] lines)
@@ -24,11 +35,15 @@ static class Play
 		return Log.ToString().Substring(from);
 	}
 
+	public static void Seconds(float s) { Run("frames " + (int)Math.Round(s / Engine.FrameStep)); }
+
 	public static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
 	public static string Text(string name) { return Find<UILabel>(name).text; }
 
-	// Plays a run in the game scene, jumping at each platform's end, until the distance is reached or the run ends.
+	public static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	// Plays the run, jumping at each platform's end, until the distance is reached or the run ends.
 	public static void RunTo(float distance)
 	{
 		GameController gc = Find<GameController>("GameController");
