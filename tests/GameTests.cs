@@ -41,11 +41,15 @@ public class GameTests
 		PlayerControls player = PlayerControls.player;
 		Play.RunTo(99);
 		Assert.Equal(0f, gc.LastLevelDistance);
+		Transform cam = Camera.main.transform;
+		Vector3 place = cam.position;
 		Play.RunTo(101);
 		Assert.InRange(gc.LastLevelDistance, 100, 101);
 		Assert.Equal(15.1f, player.MaxSpeed, 3);
+		Assert.True(cam.GetComponent<Shake>().shake > 0);
 		Play.RunTo(299);
 		Assert.InRange(gc.LastLevelDistance, 100, 101);
+		Assert.Equal(place, cam.position);
 		Play.RunTo(610);
 		Assert.False(gc.gameOver);
 		Assert.InRange(gc.LastLevelDistance, 600, 601);
