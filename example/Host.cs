@@ -114,6 +114,8 @@ public static class Host
 			IEnumerable<string> ahead = GameObject.FindGameObjectsWithTag("Platform").Select(g => g.GetComponent<BoxCollider>().bounds)
 				.Where(b => b.max.z > p.position.z).Select(b => $"{b.min.z - p.position.z:0}..{b.max.z - p.position.z:0} m at height {b.max.y:0}");
 			Debug.Log($"  Player x {p.position.x:0.0} y {p.position.y:0.0}{(PlayerControls.player.grounded ? " grounded" : "")}; platforms ahead: {string.Join(", ", ahead)}");
+			Transform record = GameObject.Find("LastRecord").transform;
+			if (record.parent) Debug.Log($"  LastRecord marker {record.position.z - p.position.z:0} m ahead");
 		}
 	}
 }
