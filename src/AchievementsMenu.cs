@@ -44,7 +44,7 @@ public class AchievementsMenu : MonoBehaviour {
 	{
 		for(int i = 0; i < 20; i++)
 		{
-			if(EncryptedPlayerPrefs.GetInt("Achiv"+i,0) != 0)
+			if(EncryptedPlayerPrefs.GetInt("Achiv"+(i>8 ? i-3 : i),0) != 0)
 			{
 				achivements[i] = true;
 			}

@@ -4,7 +4,7 @@ using System.Collections;
 public class CallJavaCode : MonoBehaviour 
 {
 	//Singleton
-	public CallJavaCode Instance;
+	public static CallJavaCode Instance;
 	public int PontosAGastar = 0;
 	#region Unity Methods
 	void Start()
@@ -79,10 +79,8 @@ public class CallJavaCode : MonoBehaviour
 	//Called after TapPoints are spent.
 	public void TapPointsSpent(string message)
 	{
-		int temp = EncryptedPlayerPrefs.GetInt("TotalGemas", 0) + PontosAGastar;
-		EncryptedPlayerPrefs.SetInt("TotalGemas", temp);
+		GameObject.Find ("MenuManager").GetComponent<MenuNGUI>().UpdateGems(PontosAGastar);
 		PontosAGastar = 0;
-		GameObject.Find ("MenuManager").GetComponent<MenuNGUI>().gemasLabel.text = "" + temp;
 	}
 	
 	//Called if tapjoy cannot spend points for some reason.

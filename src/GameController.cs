@@ -805,12 +805,13 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// timeScale is restored before loading because a paused scale of 0 would carry into the next
-	/// scene.
+	/// timeScale and the audio pause are restored before loading because a paused game would carry
+	/// into the next scene.
 	/// </summary>
 	private void GoMainMenu()
 	{
 		Time.timeScale = 1f;
+		AudioListener.pause = false;
 		Application.LoadLevel(0);
 	}
 
@@ -825,6 +826,7 @@ public class GameController : MonoBehaviour
 	private void OnRestart()
 	{
 		Time.timeScale = 1;
+		AudioListener.pause = false;
 		Application.LoadLevel("game");
 	}
 

@@ -159,10 +159,13 @@ public class GameTests
 		Play.Run("tilt 1", "frames 10");
 		Assert.True(PlayerControls.player.transform.position.x > 1);
 		Assert.Contains("Application.Quit", Play.Run("ExitGame"));
-		Play.Run("OnRestart", "frames 2");
+		Play.Run("key Escape", "OnRestart", "frames 2");
 		Assert.True(Play.Find<GameController>("GameController").TotalDistance < 1);
-		Play.Run("GoMainMenu", "frames 2");
+		Assert.False(AudioListener.pause);
+		Play.Run("key Escape", "GoMainMenu", "frames 2");
 		Assert.Equal("menu", Application.loadedLevelName);
+		Assert.False(AudioListener.pause);
+		Assert.Single(Object.FindObjectsOfType(typeof(CallJavaCode)));
 	}
 
 	[Fact]

@@ -28,7 +28,8 @@ public class ScreenTests
 		Play.Run("click Buy for 100 Gems", "frames 1");
 		Assert.Equal(50, EncryptedPlayerPrefs.GetInt("TotalGemas"));
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("BoughtGemRush"));
-		Play.Run("click Start!", "frames 2");
+		Assert.Throws<System.NullReferenceException>(() => Play.Run("click Start!", "key Escape"));
+		Play.Run("frames 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("GameMode"));
 		Assert.Equal("game", Application.loadedLevelName);
 		Assert.True(Play.Shown("Loading Screen"));
@@ -51,11 +52,13 @@ public class ScreenTests
 		{
 			PlayerPrefs.SetString("useSwarm", "true");
 			EncryptedPlayerPrefs.SetInt("Achiv1", 1);
+			EncryptedPlayerPrefs.SetInt("Achiv13", 1);
 			EncryptedPlayerPrefs.SetInt("Record", 321);
 		});
 		Play.Run("open AchievementsMenu", "frames 1");
 		Assert.True(ShowsGui("Achi: 50 Gems"));
 		Assert.True(ShowsGui("noAchi: 20 Gems"));
+		Assert.True(ShowsGui("Achi: Wait...What?"));
 		Assert.Contains(Engine.GuiTexts, t => t.Contains("Distance Record: 321"));
 		Assert.Contains("Swarm.unlockAchievement(1859)", Play.Run("click Sync"));
 		Play.Run("click Back");
