@@ -114,8 +114,13 @@ public static class Host
 			IEnumerable<string> ahead = GameObject.FindGameObjectsWithTag("Platform").Select(g => g.GetComponent<BoxCollider>().bounds)
 				.Where(b => b.max.z > p.position.z).Select(b => $"{b.min.z - p.position.z:0}..{b.max.z - p.position.z:0} m at height {b.max.y:0}");
 			Debug.Log($"  Player x {p.position.x:0.0} y {p.position.y:0.0}{(PlayerControls.player.grounded ? " grounded" : "")}; platforms ahead: {string.Join(", ", ahead)}");
-			Transform record = GameObject.Find("LastRecord").transform;
-			if (record.parent) Debug.Log($"  LastRecord marker {record.position.z - p.position.z:0} m ahead");
+			IEnumerable<string> things = new[] { typeof(Gem), typeof(Star), typeof(Obstacle) }.SelectMany(UnityEngine.Object.FindObjectsOfType).Cast<Component>()
+				.Select(c => c.transform).Where(t => t.position.z > p.position.z).OrderBy(t => t.position.z)
+				.Select(t => $"{t.name} {t.position.z - p.position.z:0} m x {t.position.x:0.0}");
+			Debug.Log($"  ahead: {string.Join(", ", things)}");
+			GameObject record = GameObject.Find("LastRecord");
+			if (record && record.transform.parent) Debug.Log($"  LastRecord marker {record.transform.position.z - p.position.z:0} m ahead");
 		}
+		foreach (UISlider s in UnityEngine.Object.FindObjectsOfType(typeof(UISlider))) Debug.Log($"  {s.name}: {s.sliderValue:0.00}");
 	}
 }

@@ -90,21 +90,22 @@ public static class Scenes
 		view.AddComponent<SpringPosition>();
 		m.camView = view.transform;
 		m.SWARM = GameObject.Find("Swarm").GetComponent<SwarmController>();
-		m.sound = Obj("Sound On", cam);
-		m.noSound = Obj("Sound Off", cam);
 		m.popUP = Popup("Not Enough Gems", cam);
 		m.popUpRate = Popup("Rate Popup", cam);
 		m.popUpSwarm = Popup("Swarm Popup", cam);
 
 		GameObject main = m.Menus[0];
+		m.sound = Obj("Sound On", main);
+		m.sound.AddComponent<UISprite>().spriteName = "sound";
+		m.noSound = Obj("Sound Off", main);
+		m.noSound.AddComponent<UISprite>().spriteName = "nosound";
 		m.buyableStuff = Obj("Store Badge", main, false);
 		Label("Badge Count", m.buyableStuff);
 		foreach (string b in new[] { "Leaderboards Button", "Achievements Button", "Dashboard Button" })
 		{
 			GameObject button = Obj(b, main);
 			button.AddComponent<BoxCollider>();
-			button.AddComponent<CheckSwarm>();
-			With<UISprite>(b + " Icon", button);
+			With<UISprite>(b + " Icon", button).gameObject.AddComponent<CheckSwarm>();
 		}
 
 		GameObject start = m.Menus[1];
@@ -367,16 +368,5 @@ public static class Scenes
 		s.Bonus = bonus;
 		s.PickupEffect = effect;
 		return Engine.Prefab(g).transform;
-	}
-}
-
-// Goes on from the loading scene, as the loading scene's own object does.
-public class LoadNext : MonoBehaviour
-{
-	public string level;
-
-	void Start()
-	{
-		LoadingScreen.Load(level);
 	}
 }

@@ -67,6 +67,7 @@ public class MenuTests
 		Play.Seconds(1.1f);
 		Assert.Equal(35, EncryptedPlayerPrefs.GetInt("TotalGemas"));
 		Assert.Equal("35", Play.Text("Gems"));
+		Assert.Equal(35, Menu.gemas);
 		Assert.Equal(0, TapjoyPlugin.QueryTapPoints());
 	}
 
@@ -99,7 +100,7 @@ public class MenuTests
 		Assert.Equal("Xperia-PLAY", Play.Find<UISprite>("Control Icon").spriteName);
 		Assert.Equal(70f, PlayerPrefs.GetFloat("Sense"), 3);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("sound"));
-		Play.Run("Sound");
+		Play.Run("Back", "Sound");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("sound"));
 		Assert.Equal(0f, AudioListener.volume);
 		Assert.False(Play.Shown("Sound On"));
