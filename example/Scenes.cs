@@ -198,6 +198,7 @@ public static class Scenes
 
 		GameObject character = Obj("Menu Character");
 		character.AddComponent<SkinnedMeshCombiner>();
+		Transform bone = Obj("Bone", character).transform;
 		for (int i = 0; i < 2; i++)
 		{
 			SkinnedMeshRenderer part = With<SkinnedMeshRenderer>("Part " + i, character);
@@ -207,9 +208,10 @@ public static class Scenes
 				uv = new[] { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1) },
 				boneWeights = new BoneWeight[3]
 			};
-			part.bones = new[] { part.transform };
-			part.material = new Material(Shader.Find("Diffuse")) { mainTexture = Tex("Part " + i) };
+			part.bones = new[] { bone };
+			part.material = new Material(Shader.Find("Diffuse")) { mainTexture = i == 0 ? Tex("Part 0") : null };
 		}
+		character.transform.position = new Vector3(0, -1, 5);
 		HideHidden();
 	}
 
@@ -353,6 +355,7 @@ public static class Scenes
 		if (sticky)
 		{
 			o.StickTime = 3;
+			o.Offset = new Vector3(0, 1.5f, 0);
 			o.Bounce = Vector3.zero;
 			o.JumpChange = 0.5f;
 			o.JumpChangeTime = 3;

@@ -30,7 +30,7 @@ public class About : MonoBehaviour {
 	{
 		GUI.skin = GUIskin;
 		
-		GUI.matrix = Matrix4x4.TRS(new Vector3(GUIsF.x, GUIsF.y, 0),
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero,
 										Quaternion.identity, GUIsF);
 		GUI.Box(new Rect(20, 80, 760, 400), "");
 

@@ -628,6 +628,8 @@ public class GameController : MonoBehaviour
 			NGUITools.SetActive(PowerSlider.transform.parent.gameObject, false);
 			powerCountingDown = false;
 			StopAllCoroutines();
+			_pc.JetpackOffset = 1;
+			_player.powerUpEnding = false;
 			_player.temPower = PowerUps.None;
 		}
 	}
@@ -817,6 +819,8 @@ public class GameController : MonoBehaviour
 
 	private void ShowLeaderboard()
 	{
+		if (!_of)
+			return;
 		if (PlayerPrefs.GetInt("SelectedLevelType") == 0)
 			_of.ShowLeaderboard(PlayerPrefs.GetInt("GameMode") == 0 ? Swarm.Leaderboard.CLASSIC_ID : Swarm.Leaderboard.GEM_RUSH_ID);
 		else

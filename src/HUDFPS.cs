@@ -26,7 +26,7 @@ public class HUDFPS : MonoBehaviour
 		}
 
 		// The counter stays off unless the saved "fps" setting is exactly the string "true".
-		if (PlayerPrefs.GetString("fps") != "true") instance.enabled = false;
+		if (PlayerPrefs.GetString("fps") != "true") enabled = false;
 
 		timeleft = updateInterval;
 	}
@@ -46,7 +46,7 @@ public class HUDFPS : MonoBehaviour
 		timeleft -= Time.deltaTime;
 		// Each frame adds its instantaneous FPS scaled by timeScale, so while paused the average
 		// drops to 0.
-		accum += Time.timeScale / Time.deltaTime;
+		accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
 		++frames;
 
 		// Interval ended - update GUI text and start new interval

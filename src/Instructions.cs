@@ -31,7 +31,7 @@ public class Instructions : MonoBehaviour
 
 	void OnGUI () {
 		GUI.skin=GUIskin;
-		GUI.matrix = Matrix4x4.TRS(new Vector3 (GUIsF.x , GUIsF.y,0), Quaternion.identity, GUIsF); 
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, GUIsF); 
 		GUI.BeginGroup( new Rect( 20f,80f ,760f,400f ), "How to play" ,"Box");
 		
 		GUI.BeginGroup( new Rect( 20f ,40f ,360f,300f ),"Instructions" ,"Box");                

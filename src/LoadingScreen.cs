@@ -34,8 +34,6 @@ public class LoadingScreen : MonoBehaviour {
 		instance.guiTexture.enabled = true;
 
 		Application.LoadLevel(index);
-
-		instance.guiTexture.enabled = false;
 	}
 
 	public static void Load(string name)
@@ -47,8 +45,12 @@ public class LoadingScreen : MonoBehaviour {
 		instance.guiTexture.enabled = true;
     	
 		Application.LoadLevel(name);
+	}
 
-		instance.guiTexture.enabled = false;
+	// The load runs after this frame, so the image is hidden once the level is there.
+	void OnLevelWasLoaded(int level)
+	{
+		guiTexture.enabled = false;
 	}
 
 	static bool NoInstance()

@@ -44,7 +44,7 @@ public class Obstacle : MonoBehaviour
     /// /////////////////////////
     void Awake()
      {
-      // Keeps the configured StickTime because Update counts StickTime down; OnEnable restores it
+      // Keeps the configured StickTime because Update counts StickTime down; OnSpawned restores it
       // when a pooled obstacle is reused.
       m_stickTime =  StickTime;
         
@@ -66,9 +66,9 @@ public class Obstacle : MonoBehaviour
         }
     }
 
-    void OnEnable()
+    void OnSpawned()
     {
-        // Offset is added each time the obstacle is enabled, on top of wherever it was spawned.
+        // Offset is added each time the obstacle is spawned, on top of where it was spawned.
         pTransform.position += Offset;
 
         StuckToPlayer = false;
@@ -122,7 +122,7 @@ public class Obstacle : MonoBehaviour
     
     void OnTriggerEnter(Collider collision)
     {
-        // HitPlayer limits each activation to one hit; OnEnable clears it.
+        // HitPlayer limits each spawn to one hit; OnSpawned clears it.
         if (collision.tag == "Player" && !HitPlayer && Player && PlayerControls.player.invencible == false)
         {
             HitPlayer = true;

@@ -56,6 +56,9 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 			if (smr.material.mainTexture != null){
 				textures.Add(smr.renderer.material.mainTexture as Texture2D);
 			}
+			else{
+				textures.Add(new Texture2D(1,1));
+			}
 			
 			CombineInstance ci = new CombineInstance();
 			ci.mesh = smr.sharedMesh;
@@ -77,7 +80,7 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 		for (int j=0;j<bones.Count;j++) {
 			// Bind poses follow the same order as the appended bones, so the shifted weight
 			// indices line up with them.
-			bindposes.Add(bones[j].worldToLocalMatrix * transform.worldToLocalMatrix);
+			bindposes.Add(bones[j].worldToLocalMatrix);
 		}
 		
 		var smair = gameObject.AddComponent<SkinnedMeshRenderer>();
@@ -87,8 +90,8 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 
 		
 		Texture2D newTex = new Texture2D(128,128);
-		// Rects come back in the order textures were added; a renderer with no texture shifts
-		// every later rect.
+		// Rects come back in the order textures were added, one per renderer; a renderer with no
+		// texture gets a blank one.
 		Rect[] uvs = newTex.PackTextures(textures.ToArray(),0);
 		
 		Vector2[] meshUVs = smair.sharedMesh.uv;

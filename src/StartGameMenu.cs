@@ -38,8 +38,7 @@ public class StartGameMenu : MonoBehaviour {
 		
 		GUI.skin = GUIskin;
 		
-		// Translating by the scale factors offsets the whole menu by a pixel or two.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(GUIsF.x, GUIsF.y, 0), Quaternion.identity, GUIsF);
+		GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, GUIsF);
 			
 		GUI.Box(new Rect(20,
 						80,

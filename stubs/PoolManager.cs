@@ -1,4 +1,5 @@
-// Stand-in for the PoolManager asset (outside code, replaced): named pools that reuse inactive instances of a prefab.
+// Stand-in for the PoolManager asset (outside code, replaced): named pools that reuse inactive instances of a prefab
+// and send OnSpawned to each one they hand out.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,12 +43,15 @@ public class SpawnPool : MonoBehaviour
 			instance = (Transform)Instantiate(prefab, pos, rot);
 			prefabOf[instance] = prefab;
 			instance.parent = transform;
-			return instance;
 		}
-		instance.parent = transform;
-		instance.position = pos;
-		instance.rotation = rot;
-		instance.gameObject.SetActive(true);
+		else
+		{
+			instance.parent = transform;
+			instance.position = pos;
+			instance.rotation = rot;
+			instance.gameObject.SetActive(true);
+		}
+		instance.gameObject.Send("OnSpawned", null, false);
 		return instance;
 	}
 

@@ -110,6 +110,10 @@ public class GameTests
 		Host.Frame();
 		Assert.True(bat.GetComponent<Obstacle>().StuckToPlayer);
 		Assert.Equal(0.5f, player.JumpChange);
+		bat.gameObject.SendMessage("OnBecameInvisible");
+		bat.gameObject.SendMessage("OnBecameVisible");
+		Host.Frame();
+		Assert.Equal(player.transform.position.y + 1.5f, bat.position.y, 2);
 		Play.Seconds(3.1f);
 		Assert.False(bat.gameObject.active);
 		Assert.Equal(1f, player.JumpChange);

@@ -33,6 +33,7 @@ public class RuleTests
 		Play.Run("@Player OnPowerUp");
 		Assert.False(PlayerControls.player.jetpack);
 		Assert.Equal(PowerUps.None, PlayerControls.player.temPower);
+		Assert.Equal(1f, Play.Find<PlatformCreator>("PlatformCreator").JetpackOffset);
 	}
 
 	[Fact]

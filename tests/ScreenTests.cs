@@ -33,7 +33,14 @@ public class ScreenTests
 		Assert.Equal(1, PlayerPrefs.GetInt("GameMode"));
 		Assert.Equal("game", Application.loadedLevelName);
 		Assert.True(Play.Shown("Loading Screen"));
-		Assert.False(Play.Find<GUITexture>("Loading Screen").enabled);
+		GUITexture image = Play.Find<GUITexture>("Loading Screen");
+		Assert.False(image.enabled);
+		LoadingScreen.Load("game");
+		Assert.True(image.enabled);
+		Play.Run("frames 1");
+		Assert.False(image.enabled);
+		LoadingScreen.Load(0);
+		Assert.True(image.enabled);
 	}
 
 	[Fact]
@@ -96,6 +103,7 @@ public class ScreenTests
 		Assert.Equal(0.5f, merged.sharedMesh.uv[3].x);
 		Assert.Equal(1f, merged.sharedMesh.uv[5].x);
 		Assert.Equal(2, merged.bones.Length);
+		Assert.Equal(Vector3.up, merged.sharedMesh.bindposes[0].MultiplyPoint3x4(merged.sharedMesh.vertices[1]));
 		Assert.False(Play.Shown("Part 0"));
 
 		Play.Run("yesUseFeint");
