@@ -17,7 +17,7 @@ public class DoTheDance : MonoBehaviour
 
 	IEnumerator WaitForAnimation()
 	{
-		this.animation.Play();
+		animation.Play();
 		// Yields before the first check, so the character appears no earlier than the frame after
 		// the intro starts.
 		do
@@ -29,12 +29,12 @@ public class DoTheDance : MonoBehaviour
 
 	private void Dance()
 	{
-		((Renderer)base.GetComponent<SkinnedMeshRenderer>()).material = this.toChange;
-		foreach (MeshRenderer i in this.tuneis)
+		GetComponent<SkinnedMeshRenderer>().material = toChange;
+		foreach (MeshRenderer i in tuneis)
 		{
-			((Renderer)i).material = this.toChange2;
+			i.material = toChange2;
 		}
-		this.emiter.emit = true;
+		emiter.emit = true;
 		Camera.main.audio.Play();
 		Santa.animation.Play();
 	}

@@ -8,14 +8,14 @@ public class DontDestroy : MonoBehaviour
 	private void Awake()
 	{
 		// Later copies destroy themselves, so only the first instance persists across scene loads.
-		if ((Object)s_Instance != (Object)null)
+		if (s_Instance != null)
 		{
-			Object.Destroy((Object)base.gameObject);
+			Destroy(gameObject);
 		}
 		else
 		{
 			s_Instance = this;
-			Object.DontDestroyOnLoad((Object)this);
+			DontDestroyOnLoad(this);
 			Screen.sleepTimeout = 0f;
 		}
 	}
