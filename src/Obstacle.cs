@@ -4,11 +4,9 @@ using System.Collections;
 public class Obstacle : MonoBehaviour
 {
     /// <summary>
-    /// Both fields are shared by every obstacle and hold the same PlayerControls, looked up once by
-    /// the first obstacle to wake.
+    /// Shared by every obstacle, looked up once by the first obstacle to wake.
     /// </summary>
     private static PlayerControls Player;
-    private static PlayerControls PC;
     
     public float SpeedChange = 0.8f;
     public float TurnSpeedChange = 0.1f;
@@ -51,7 +49,6 @@ public class Obstacle : MonoBehaviour
         if (!Player)
         {
             Player = GameObject.FindWithTag("Player").GetComponent<PlayerControls>();
-            PC =Player.GetComponent<PlayerControls>();    
         }
         
         pTransform = this.transform;
@@ -93,7 +90,7 @@ public class Obstacle : MonoBehaviour
             // While stuck, the timer runs down; invincibility zeroes it so the obstacle lets go.
             if (StickTime > 0 && StuckToPlayer)
             {
-                if (PC.invencible)
+                if (Player.invencible)
                 {
                     StickTime = 0;
                 }
@@ -191,6 +188,6 @@ public class Obstacle : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
 
-        Player.GetComponent<PlayerControls>().hitTheGround();
+        Player.hitTheGround();
     }
 }
