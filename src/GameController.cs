@@ -68,7 +68,7 @@ public class GameController : MonoBehaviour
 
 	public UISlider PowerSlider;
 	public UISprite PowerSprite;
-	private SwarmController _of;
+	private SwarmController _swarm;
 	private Shake _pShake;
 	private PlatformCreator _pc;
 	private PlayerControls _player;
@@ -198,13 +198,13 @@ public class GameController : MonoBehaviour
 		_doubleLevel = _doubleLevelIncrease[EncryptedPlayerPrefs.GetInt("Double")];
 		_bonusLevel = _bonusLevelIncrease[EncryptedPlayerPrefs.GetInt("Bonus")];
 
-		if (GameObject.Find("Swarm")) _of = GameObject.Find("Swarm").GetComponent<SwarmController>();
+		if (GameObject.Find("Swarm")) _swarm = GameObject.Find("Swarm").GetComponent<SwarmController>();
 
 		// Achievement flags are shared with the Swarm controller when present; otherwise a local
 		// array sized to the achievement list keeps the index checks below from going out of
 		// range.
-		if (_of != null)
-			Achives = _of.achivs;
+		if (_swarm != null)
+			Achives = _swarm.achivs;
 		else
 			Achives = new bool[Swarm.achievArray.Length];
 
@@ -255,27 +255,27 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	private void checkForAchives(int time)
 	{
-		if (Time.time < timeCheck + time || !_of)
+		if (Time.time < timeCheck + time || !_swarm)
 			return;
 
-		if (!Achives[0] && TotalGems >= 20) _of.getArrayAchive(0);
-		if (!Achives[1] && TotalGems >= 50) _of.getArrayAchive(1);
-		if (!Achives[2] && TotalGems >= 100) _of.getArrayAchive(2);
-		if (!Achives[3] && TotalGems >= 200) _of.getArrayAchive(3);
-		if (!Achives[4] && _player.slowAchiv) _of.getArrayAchive(4);
-		if (!Achives[5] && _player.fastAchiv) _of.getArrayAchive(5);
-		if (!Achives[6] && TotalDistance >= 1000) _of.getArrayAchive(6);
-		if (!Achives[7] && TotalDistance >= 2000) _of.getArrayAchive(7);
-		if (!Achives[8] && TotalDistance >= 3000) _of.getArrayAchive(8);
-		if (!Achives[9] && TotalDistance >= 4000) _of.getArrayAchive(9);
-		if (!Achives[10] && TotalDistance >= 5000) _of.getArrayAchive(10);
-		if (!Achives[11] && TotalDistance >= 9000) _of.getArrayAchive(11);
-		if (!Achives[12] && TotalGems >= 500) _of.getArrayAchive(12);
+		if (!Achives[0] && TotalGems >= 20) _swarm.getArrayAchive(0);
+		if (!Achives[1] && TotalGems >= 50) _swarm.getArrayAchive(1);
+		if (!Achives[2] && TotalGems >= 100) _swarm.getArrayAchive(2);
+		if (!Achives[3] && TotalGems >= 200) _swarm.getArrayAchive(3);
+		if (!Achives[4] && _player.slowAchiv) _swarm.getArrayAchive(4);
+		if (!Achives[5] && _player.fastAchiv) _swarm.getArrayAchive(5);
+		if (!Achives[6] && TotalDistance >= 1000) _swarm.getArrayAchive(6);
+		if (!Achives[7] && TotalDistance >= 2000) _swarm.getArrayAchive(7);
+		if (!Achives[8] && TotalDistance >= 3000) _swarm.getArrayAchive(8);
+		if (!Achives[9] && TotalDistance >= 4000) _swarm.getArrayAchive(9);
+		if (!Achives[10] && TotalDistance >= 5000) _swarm.getArrayAchive(10);
+		if (!Achives[11] && TotalDistance >= 9000) _swarm.getArrayAchive(11);
+		if (!Achives[12] && TotalGems >= 500) _swarm.getArrayAchive(12);
 		// Only true on the final check from EndLevel, since gameOver is set there before it calls
 		// this.
-		if (!Achives[13] && TotalGems == 0 && gameOver) _of.getArrayAchive(13);
-		if (!Achives[14] && _player.didIAchiv) _of.getArrayAchive(14);
-		if (!Achives[15] && _player.highAchiv) _of.getArrayAchive(15);
+		if (!Achives[13] && TotalGems == 0 && gameOver) _swarm.getArrayAchive(13);
+		if (!Achives[14] && _player.didIAchiv) _swarm.getArrayAchive(14);
+		if (!Achives[15] && _player.highAchiv) _swarm.getArrayAchive(15);
 
 		timeCheck = Time.time;
 	}
@@ -490,14 +490,14 @@ public class GameController : MonoBehaviour
 		var i = PlayerPrefs.GetInt("TotalGames");
 		PlayerPrefs.SetInt("TotalGames", i += 1);
 
-		if (_of)
+		if (_swarm)
 		{
-			if (!Achives[16] && i >= 10) _of.getArrayAchive(16);
-			if (!Achives[17] && i >= 20) _of.getArrayAchive(17);
-			if (!Achives[18] && i >= 50) _of.getArrayAchive(18);
+			if (!Achives[16] && i >= 10) _swarm.getArrayAchive(16);
+			if (!Achives[17] && i >= 20) _swarm.getArrayAchive(17);
+			if (!Achives[18] && i >= 50) _swarm.getArrayAchive(18);
 			// The threshold is DistanceToLevelUp, so this reads as 100 games.
-			if (!Achives[19] && i >= DistanceToLevelUp) _of.getArrayAchive(19);
-			if (!Achives[32] && i >= 1000) _of.getArrayAchive(32);
+			if (!Achives[19] && i >= DistanceToLevelUp) _swarm.getArrayAchive(19);
+			if (!Achives[32] && i >= 1000) _swarm.getArrayAchive(32);
 
 			// Rounded once here so lifetime distance, record, scores and labels below all use the
 			// same whole metres; this only happens when the Swarm controller is present.
@@ -507,9 +507,9 @@ public class GameController : MonoBehaviour
 			i += (int)TotalDistance;
 			PlayerPrefs.SetInt("TotalDistanceLife", i);
 
-			if (!Achives[20] && i >= 10000) _of.getArrayAchive(20);
-			if (!Achives[21] && i >= 21100) _of.getArrayAchive(21);
-			if (!Achives[22] && i >= 42200) _of.getArrayAchive(22);
+			if (!Achives[20] && i >= 10000) _swarm.getArrayAchive(20);
+			if (!Achives[21] && i >= 21100) _swarm.getArrayAchive(21);
+			if (!Achives[22] && i >= 42200) _swarm.getArrayAchive(22);
 		}
 
 		// Gem Rush (game mode 1) banks half the run's gems, truncated, e.g. 15 gems add 7.
@@ -545,7 +545,7 @@ public class GameController : MonoBehaviour
 				ReplaceIfGreater("MGGemR", (int)TotalGems, false);
 			}
 
-			if (_of != null) _of.ReportScore(score, gameMode == 0 ? Swarm.Leaderboard.CLASSIC_ID : Swarm.Leaderboard.GEM_RUSH_ID);
+			if (_swarm != null) _swarm.ReportScore(score, gameMode == 0 ? Swarm.Leaderboard.CLASSIC_ID : Swarm.Leaderboard.GEM_RUSH_ID);
 		}
 		else
 		{
@@ -563,7 +563,7 @@ public class GameController : MonoBehaviour
 				ReplaceIfGreater("MGGemRIcy", (int)TotalGems, false);
 			}
 
-			if (_of != null) _of.ReportScore(score, gameMode == 0 ? Swarm.Leaderboard.CLASSIC_ICY_ID : Swarm.Leaderboard.GEM_RUSH_ICY_ID);
+			if (_swarm != null) _swarm.ReportScore(score, gameMode == 0 ? Swarm.Leaderboard.CLASSIC_ICY_ID : Swarm.Leaderboard.GEM_RUSH_ICY_ID);
 		}
 
 		TotalDist.text = (int)TotalDistance + "M X 10";
@@ -819,12 +819,12 @@ public class GameController : MonoBehaviour
 
 	private void ShowLeaderboard()
 	{
-		if (!_of)
+		if (!_swarm)
 			return;
 		if (PlayerPrefs.GetInt("SelectedLevelType") == 0)
-			_of.ShowLeaderboard(PlayerPrefs.GetInt("GameMode") == 0 ? Swarm.Leaderboard.CLASSIC_ID : Swarm.Leaderboard.GEM_RUSH_ID);
+			_swarm.ShowLeaderboard(PlayerPrefs.GetInt("GameMode") == 0 ? Swarm.Leaderboard.CLASSIC_ID : Swarm.Leaderboard.GEM_RUSH_ID);
 		else
-			_of.ShowLeaderboard(PlayerPrefs.GetInt("GameMode") == 0 ? Swarm.Leaderboard.CLASSIC_ICY_ID : Swarm.Leaderboard.GEM_RUSH_ICY_ID);
+			_swarm.ShowLeaderboard(PlayerPrefs.GetInt("GameMode") == 0 ? Swarm.Leaderboard.CLASSIC_ICY_ID : Swarm.Leaderboard.GEM_RUSH_ICY_ID);
 	}
 
 	private void OnRestart()
