@@ -495,8 +495,7 @@ public class GameController : MonoBehaviour
 			if (!Achives[16] && i >= 10) _swarm.getArrayAchive(16);
 			if (!Achives[17] && i >= 20) _swarm.getArrayAchive(17);
 			if (!Achives[18] && i >= 50) _swarm.getArrayAchive(18);
-			// The threshold is DistanceToLevelUp, so this reads as 100 games.
-			if (!Achives[19] && i >= DistanceToLevelUp) _swarm.getArrayAchive(19);
+			if (!Achives[19] && i >= 100) _swarm.getArrayAchive(19);
 			if (!Achives[32] && i >= 1000) _swarm.getArrayAchive(32);
 
 			// Rounded once here so lifetime distance, record, scores and labels below all use the
@@ -526,7 +525,7 @@ public class GameController : MonoBehaviour
 
 		// Score is 10 per metre plus 100 per gem, e.g. 250 m and 12 gems give 2500 + 1200 = 3700;
 		// the end labels repeat these multipliers.
-		var score = (int)TotalDistance * 10 + (int)TotalGems * DistanceToLevelUp;
+		var score = (int)TotalDistance * 10 + (int)TotalGems * 100;
 		// Level type 0 is the regular track and any other value the icy one; each keeps its own
 		// high score, longest run and most gems per game mode.
 		if (levelType == 0)
