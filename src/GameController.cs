@@ -181,7 +181,7 @@ public class GameController : MonoBehaviour
 			if (ac != null) _ac = ac.GetComponent<AndroidControll>();
 		}
 
-		_pShake = Camera.main!.GetComponent<Shake>();
+		_pShake = Camera.main.GetComponent<Shake>();
 		_player = PlayerControls.player;
 		_pc = GameObject.FindWithTag("PlatformCreator").GetComponent<PlatformCreator>();
 	}
@@ -308,7 +308,7 @@ public class GameController : MonoBehaviour
 		_ac.DisableAds();
 		Time.timeScale = 1;
 		AudioListener.pause = false;
-		Camera.main!.audio.Play();
+		Camera.main.audio.Play();
 	}
 
 	/// <summary>
@@ -327,9 +327,7 @@ public class GameController : MonoBehaviour
 				case 1:
 					if (_jetpackLevel > 0)
 					{
-						var s = "jetpack";
-						PowerCdSprite.spriteName = s;
-						PowerSprite.spriteName = s;
+						PowerCdSprite.spriteName = PowerSprite.spriteName = "jetpack";
 						PowerSprite.MakePixelPerfect();
 						return PowerUps.JetPack;
 					}
@@ -338,9 +336,7 @@ public class GameController : MonoBehaviour
 				case 2:
 					if (_invencibilityLevel > 0)
 					{
-						var s = "Shield";
-						PowerCdSprite.spriteName = s;
-						PowerSprite.spriteName = s;
+						PowerCdSprite.spriteName = PowerSprite.spriteName = "Shield";
 						PowerSprite.MakePixelPerfect();
 						return PowerUps.Invencible;
 					}
@@ -349,9 +345,7 @@ public class GameController : MonoBehaviour
 				case 3:
 					if (_turboLevel > 0)
 					{
-						var s = "speed";
-						PowerCdSprite.spriteName = s;
-						PowerSprite.spriteName = s;
+						PowerCdSprite.spriteName = PowerSprite.spriteName = "speed";
 						PowerSprite.MakePixelPerfect();
 						return PowerUps.Turbo;
 					}
@@ -360,9 +354,7 @@ public class GameController : MonoBehaviour
 				case 4:
 					if (_magnetLevel > 0)
 					{
-						var s = "magnet";
-						PowerCdSprite.spriteName = s;
-						PowerSprite.spriteName = s;
+						PowerCdSprite.spriteName = PowerSprite.spriteName = "magnet";
 						PowerSprite.MakePixelPerfect();
 						return PowerUps.Magnet;
 					}
@@ -375,7 +367,7 @@ public class GameController : MonoBehaviour
 
 	private void Update()
 	{
-		//Cooldive visual
+		//Cooldown visual
 		if (powerCountingDown)
 			if (Time.time < powerTotalTimer)
 				PowerSlider.sliderValue = (powerTotalTimer - Time.time) / totalToCount;
@@ -672,16 +664,13 @@ public class GameController : MonoBehaviour
 		yield return new WaitForSeconds(waitTime * .7f);
 		_player.powerUpEnding = true;
 		var pe = Invencibility.transform.GetChild(0).GetComponent<ParticleEmitter>();
-		var maxE = .5f;
-		Invencibility.transform.GetChild(0).GetComponent<ParticleEmitter>().maxEnergy = maxE;
-		pe.minEnergy = maxE;
+		pe.maxEnergy = .5f;
+		pe.minEnergy = .5f;
 		yield return new WaitForSeconds(waitTime * .3f);
 		_player.powerUpEnding = false;
 		NGUITools.SetActive(Invencibility, false);
-		var pe2 = Invencibility.transform.GetChild(0).GetComponent<ParticleEmitter>();
-		var maxE2 = 2f;
-		Invencibility.transform.GetChild(0).GetComponent<ParticleEmitter>().maxEnergy = maxE2;
-		pe2.minEnergy = maxE2;
+		pe.maxEnergy = 2f;
+		pe.minEnergy = 2f;
 
 		_player.temPower = PowerUps.None;
 		_player.invencible = false;
