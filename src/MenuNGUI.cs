@@ -8,7 +8,7 @@ public class MenuNGUI : MonoBehaviour
 	public GameObject[] Menus;
 	public SwarmController SWARM;
 	public GameObject achievementsView;
-	private UIScrollBar b;
+	private UIScrollBar scrollBar;
 	public GameObject buyableStuff;
 	public Transform camView;
 	public UILabel charName;
@@ -60,7 +60,7 @@ public class MenuNGUI : MonoBehaviour
 	private void Awake()
 	{
 		gameMode = PlayerPrefs.GetInt("GameMode");
-		unlockedChars = new int[4];
+		unlockedChars = new int[Chars];
 		
 		
 		//feint dialog
@@ -148,11 +148,11 @@ public class MenuNGUI : MonoBehaviour
 		if (scrollB.active)
     {
         // Maps camera height to the store scrollbar: y from 0 down to -1.7 gives 0..1. For
-        // example, y = -0.85 gives 0.5. The scrollbar b is set when the store or stats menu opens.
+        // example, y = -0.85 gives 0.5. The scrollbar is set when the store or stats menu opens.
         tempVal = camView.transform.position.y / -1.7f;
         if (tempVal < 0f) tempVal = 0f;
         if (tempVal > 1f) tempVal = 1f;
-        b.scrollValue = tempVal;
+        scrollBar.scrollValue = tempVal;
     }
     else if (scrollBStat.active)
     {
@@ -160,7 +160,7 @@ public class MenuNGUI : MonoBehaviour
         tempVal = camView.transform.position.y / -4f;
         if (tempVal < 0f) tempVal = 0f;
         if (tempVal > 1f) tempVal = 1f;
-        b.scrollValue = tempVal;
+        scrollBar.scrollValue = tempVal;
     }
 	}
 	
@@ -189,22 +189,22 @@ public class MenuNGUI : MonoBehaviour
 		gamemodeTitle.UpdateKey();
         switch (s)
         {
-            case ("Classic"):
+            case "Classic":
                 highestScore.text = string.Empty + EncryptedPlayerPrefs.GetInt("HSClassic", 0);
                 highestRun.text = string.Empty + PlayerPrefs.GetInt("LRClassic", 0);
                 mostGems.text = string.Empty + PlayerPrefs.GetInt("MGClassic", 0);
                 break;
-            case ("Gem Rush"):
+            case "Gem Rush":
                 highestScore.text = string.Empty + EncryptedPlayerPrefs.GetInt("HSGemR", 0);
                 highestRun.text = string.Empty + PlayerPrefs.GetInt("LRGemR", 0);
                 mostGems.text = string.Empty + PlayerPrefs.GetInt("MGGemR", 0);
                 break;
-            case ("Classic Icy"):
+            case "Classic Icy":
                 highestScore.text = string.Empty + EncryptedPlayerPrefs.GetInt("HSClassicIcy", 0);
                 highestRun.text = string.Empty + PlayerPrefs.GetInt("LRClassicIcy", 0);
                 mostGems.text = string.Empty + PlayerPrefs.GetInt("MGClassicIcy", 0);
                 break;
-            case ("Gem Rush Icy"):
+            case "Gem Rush Icy":
                 highestScore.text = string.Empty + EncryptedPlayerPrefs.GetInt("HSGemRIcy", 0);
                 highestRun.text = string.Empty + PlayerPrefs.GetInt("LRGemRIcy", 0);
                 mostGems.text = string.Empty + PlayerPrefs.GetInt("MGGemRIcy", 0);
@@ -693,7 +693,7 @@ public class MenuNGUI : MonoBehaviour
 			camView.GetComponent<SpringPosition>().enabled=false;
 		
 		// Update uses this scrollbar, so it must be set before scrollB turns active.
-		b = scrollB.GetComponent<UIScrollBar>();
+		scrollBar = scrollB.GetComponent<UIScrollBar>();
 	}
 	
 	private void StatsMenu()
@@ -712,7 +712,7 @@ public class MenuNGUI : MonoBehaviour
 			camView.GetComponent<SpringPosition>().enabled=false;
 		
 		camView.localPosition = Vector3.zero;
-		b = scrollBStat.GetComponent<UIScrollBar>();
+		scrollBar = scrollBStat.GetComponent<UIScrollBar>();
 	}
 	
 	public void Back()
