@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class SkinnedMeshCombiner : MonoBehaviour {
 	
 	void Start() {
-		var meshRenderers = (SkinnedMeshRenderer[]) GetComponentsInChildren<SkinnedMeshRenderer>();
+		var meshRenderers = GetComponentsInChildren<SkinnedMeshRenderer>();
 		List<Transform> bones = new List<Transform>();
 		List<BoneWeight> bw = new List<BoneWeight>();
 		List<CombineInstance> combine = new List<CombineInstance>();
@@ -25,7 +25,7 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 		
 		// Running bone offset: each renderer's bone indices are shifted past the bones already
 		// appended, e.g. 20 bones then 15 gives the second mesh indices 20..34.
-		int f = 0;
+		int boneOffset = 0;
 		
 		for (int i=0;i<meshRenderers.Length;i++) {//--meshRenderers Start
 			
@@ -34,10 +34,10 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 			
 			foreach(BoneWeight weight in weights) {
 				BoneWeight bWeight = weight;
-				bWeight.boneIndex0 += f;
-				bWeight.boneIndex1 += f;
-				bWeight.boneIndex2 += f;
-				bWeight.boneIndex3 += f;
+				bWeight.boneIndex0 += boneOffset;
+				bWeight.boneIndex1 += boneOffset;
+				bWeight.boneIndex2 += boneOffset;
+				bWeight.boneIndex3 += boneOffset;
 				
 				bw.Add(bWeight);
 				
@@ -45,10 +45,9 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 			
 			// Bump the offset only after this renderer's weights are shifted, so its indices start
 			// at the old count.
-			f += smr.bones.Length;
+			boneOffset += smr.bones.Length;
 			
-			var bl = smr.bones;
-			foreach (var bone in bl) {
+			foreach (var bone in smr.bones) {
 				bones.Add(bone);
 			}//end foreach
 			
