@@ -16,7 +16,7 @@ public class HUDFPS : MonoBehaviour
 	{
 		// Only the first instance becomes the shared one; a later one without a label disables
 		// itself.
-		if (instance == null) instance = GetComponent<HUDFPS>();
+		if (instance == null) instance = this;
 
 		if (!label)
 		{

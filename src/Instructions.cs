@@ -75,7 +75,7 @@ public class Instructions : MonoBehaviour
 		
 		if (GUI.Button( new Rect( 300f ,425f ,200f,40f ), "Back" ,"ButtonBig"))
 		{
-			// Needs a Menu on the main camera; clearing its flag and destroying this object hands
+			// Needs a MenuNGUI on the main camera; clearing its flag and destroying this object hands
 			// the screen back.
 			Camera.main.GetComponent<MenuNGUI>().showingMenus = false;
 			Destroy(gameObject);

@@ -26,8 +26,8 @@ public class StartGameMenu : MonoBehaviour {
 		float screenH = Screen.height;
 		
 		// GUI is laid out for 800x480 and scaled to the screen, e.g. 1600x960 gives a 2x2 scale.
-		guiRatio =  ( screenW*1f ) / ( 800 * 1f); 
-		guiRatio2 =  ( screenH*1f ) / ( 480 * 1f);
+		guiRatio = screenW / 800f;
+		guiRatio2 = screenH / 480f;
 		
 		GUIsF = new Vector3(guiRatio,guiRatio2,1);
 		
